@@ -594,6 +594,11 @@ namespace BRANODEX.UpdateManager
             {
                 flag = false;
             }
+            catch (PlatformNotSupportedException)
+            {
+                // No access control lists (Mono): what can't be written is reported where the files are written.
+                flag = true;
+            }
             catch (Exception exception)
             {
                 flag = false;
