@@ -19,22 +19,13 @@ cat > "$run/registry/LocalMachine/software/welralor/values.xml" <<XML
 <value name="MachineInstellingen" type="string">$run/machine</value>
 </values>
 XML
-cat > "$run/machine/MachineInstellingen.xml" <<XML
-<?xml version="1.0"?>
-<configuration>
-  <appSettings>
-    <add key="ServerPath" value="$run/server" />
-  </appSettings>
-</configuration>
-XML
-[[ -f $run/server/ServerInstellingen.xml ]] || cat > "$run/server/ServerInstellingen.xml" <<XML
-<?xml version="1.0"?>
-<configuration>
-  <appSettings>
-    <add key="BRANODEX.DownloadsService.Environment" value="development" />
-  </appSettings>
-</configuration>
-XML
+# A settings file holding one key and its value.
+settings() {
+  printf '<?xml version="1.0"?>\n<configuration>\n  <appSettings>\n    <add key="%s" value="%s" />\n  </appSettings>\n</configuration>\n' "$2" "$3" > "$1"
+}
+settings "$run/machine/MachineInstellingen.xml" ServerPath "$run/server"
+[[ -f $run/server/ServerInstellingen.xml ]] ||
+  settings "$run/server/ServerInstellingen.xml" BRANODEX.DownloadsService.Environment development
 
 # The downloads folder: the catalogue, its libraries and the installer.
 www=$run/www/downloads
