@@ -34,9 +34,10 @@ cp "$here"/downloads/{PM-Installer.xml,PM-InstallerRequiredDLLs.xml,PM-Hulp.dll,
 gzip -c "$here/downloads/PM-Voorbeeld.dll" > "$www/PM-Voorbeeld.dll.gz"
 cp "$run/installer/PM-InstallerR9.exe" "$www/PM-InstallerR9n.dta"
 
-# A self-signed certificate for localhost, trusted by Mono.
+# A self-signed certificate for localhost, trusted by Mono. Its subject is new each time, since
+# cert-sync keeps an older certificate whose subject, and so file name, is the same.
 if [[ ! -f $run/cert.pem ]]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost \
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost/O=PM-UpdateManager $(date +%s)" \
     -addext subjectAltName=DNS:localhost -keyout "$run/key.pem" -out "$run/cert.pem" 2>/dev/null
   cert-sync --user "$run/cert.pem" >/dev/null
 fi
