@@ -458,6 +458,9 @@ namespace BRANODEX.Services
 			if (string.IsNullOrEmpty(userPath))
 				userPath = DefaultUserPath;
 			MachineSettings.SetPath(StandardLocation.UserPath, userPath);
+			// The cached user layer is dropped too, since it was opened from the previous user
+			// folder.
+			_userSettings = null;
 			// The unexpanded form is what gets stored, so each user resolves %APPDATA% to their
 			// own folder. Only the local directory check uses the expanded path.
 			userPath = PathExtensions.ExpandEnvironmentVariables(userPath);
@@ -1017,9 +1020,7 @@ namespace BRANODEX.Services
 			{
 				if (RaiseException)
 					throw;
-				// On a swallowed failure the type default is returned, not the caller's
-				// defaultValue.
-				return default;
+				return defaultValue;
 			}
 		}
 

@@ -328,7 +328,7 @@ namespace BRANODEX.UpdateManager
                         {
                             dataRow2["Install"] = true;
                         }
-                        if (Convert.ToInt32(dataRow2["Version"]) != -1 && !Convert.ToBoolean(dataRow2["Overwrite"]))
+                        if (Convert.ToInt32(dataRow2["Current"]) != -1 && !Convert.ToBoolean(dataRow2["Overwrite"]))
                         {
                             dataRow2["Install"] = false;
                         }
@@ -428,8 +428,9 @@ namespace BRANODEX.UpdateManager
                             {
                                 File.Delete(str12);
                             }
-                            catch
+                            catch (Exception exception18)
                             {
+                                str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, exception18.Message });
                                 continue;
                             }
                         }
@@ -460,6 +461,7 @@ namespace BRANODEX.UpdateManager
                     catch (Exception exception13)
                     {
                         str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, exception13.Message });
+                        fileStream.Close();
                         continue;
                     }
                     byte[] numArray = new byte[1024];
@@ -534,6 +536,7 @@ namespace BRANODEX.UpdateManager
                     MessageBox.Show(str5);
                     base.Cursor = Cursors.Default;
                     base.Close();
+                    Environment.Exit(1);
                 }
                 Process process = new Process();
                 process.StartInfo.FileName = Path.Combine(str, "PM-InstallerR9.exe");
@@ -579,13 +582,17 @@ namespace BRANODEX.UpdateManager
             bool flag = false;
             try
             {
-                AuthorizationRuleCollection accessRules = Directory.GetAccessControl(folderPath).GetAccessRules(true, true, typeof(NTAccount));
+                AuthorizationRuleCollection accessRules = Directory.GetAccessControl(folderPath).GetAccessRules(true, true, typeof(SecurityIdentifier));
+                WindowsIdentity identity = WindowsIdentity.GetCurrent();
                 IEnumerator enumerator = accessRules.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
-                    if (((FileSystemAccessRule)enumerator.Current).AccessControlType == AccessControlType.Allow)
+                    // The first rule that grants or denies the current user or one of its groups
+                    // the right to write decides; the rules come in Windows' order of precedence.
+                    FileSystemAccessRule rule = (FileSystemAccessRule)enumerator.Current;
+                    if ((rule.FileSystemRights & FileSystemRights.WriteData) != 0 && (rule.IdentityReference.Equals(identity.User) || identity.Groups.Contains(rule.IdentityReference)))
                     {
-                        flag = true;
+                        flag = rule.AccessControlType == AccessControlType.Allow;
                         break;
                     }
                 }

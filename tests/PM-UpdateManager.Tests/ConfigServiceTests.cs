@@ -87,6 +87,13 @@ namespace BRANODEX.Tests
             Assert.Equal(@"%APPDATA%\WelraLor", Installation.Read(MachineFile, "UserPath"));
             Assert.Equal(Installation.AppData + @"\WelraLor", Config.UserPath);
             Assert.True(Directory.Exists(Config.UserPath));
+
+            // A new user folder takes the user's values from then on.
+            Config.SetVariable("Width", 5);
+            string userFolder = Path.Combine(Installation.Root, "other-user");
+            Config.MakeConfigBase(null, userFolder);
+            Config.SetVariable("Width", 6);
+            Assert.Equal("6", Installation.Read(Path.Combine(userFolder, "GebruikersInstellingen.xml"), "General.General.Width"));
         }
 
         [Fact]
@@ -127,7 +134,7 @@ namespace BRANODEX.Tests
             Assert.Null(Config.UserSettings);
             Assert.Null(Config.MachinePath);
             Assert.Null(Config.Credentials);
-            Assert.Equal(0, Config.GetVariable("Count", 7));
+            Assert.Equal(7, Config.GetVariable("Count", 7));
 
             Config.RaiseException = true;
             Assert.Throws<ConfigService.InitializeException>(() => Config.MachinePath);
