@@ -112,8 +112,8 @@ namespace BRANODEX.UpdateManager
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            string str;
-            frmMsgBox fromMsgBox;
+            string programFolder;
+            frmMsgBox msgBox;
             try
             {
                 RegistryKey registryKey = null;
@@ -135,15 +135,15 @@ namespace BRANODEX.UpdateManager
                 frmVirusWarning.ShowDialog();
             }
             base.Cursor = Cursors.WaitCursor;
-            str = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            programFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             base.Cursor = Cursors.WaitCursor;
-            fromMsgBox = new frmMsgBox
+            msgBox = new frmMsgBox
             {
                 InfoText = "Ophalen van bibliotheekinformatie..."
             };
-            fromMsgBox.Show();
-            fromMsgBox.Refresh();
-            if (this.checkRightsOnFolder(str))
+            msgBox.Show();
+            msgBox.Refresh();
+            if (this.checkRightsOnFolder(programFolder))
             {
                 WebClient webClient = new WebClient();
                 System.Net.Cache.RequestCachePolicy requestCachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
@@ -151,7 +151,7 @@ namespace BRANODEX.UpdateManager
                 BRANODEX.Webservice.Base.OtapEnvironments otapEnvironment = SettingsInit.OtapEnvironment;
                 if (otapEnvironment != BRANODEX.Webservice.Base.OtapEnvironments.production && MessageBox.Show(string.Format("Op dit moment heeft u in serverinstellingen.xml opgenomen dat niet de productie omgeving van de Updatemanager gebruikt. U heeft gekozen voor: {0}", otapEnvironment.ToString()), "Otap environment", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
-                    fromMsgBox.Close();
+                    msgBox.Close();
                     base.Close();
                     Application.Exit();
                     Environment.Exit(0);
@@ -159,8 +159,8 @@ namespace BRANODEX.UpdateManager
                 string uri = SettingsInit.GetDownloadsUri.ToString();
                 try
                 {
-                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-Installer.xml"), Path.Combine(str, "PM-Installer.xml"));
-                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-InstallerRequiredDLLs.xml"), Path.Combine(str, "PM-InstallerRequiredDLLs.xml"));
+                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-Installer.xml"), Path.Combine(programFolder, "PM-Installer.xml"));
+                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-InstallerRequiredDLLs.xml"), Path.Combine(programFolder, "PM-InstallerRequiredDLLs.xml"));
                 }
                 catch (Exception exception1)
                 {
@@ -168,133 +168,133 @@ namespace BRANODEX.UpdateManager
                     if (exception is WebException)
                     {
                         string directoryName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                        string str13 = string.Concat(new string[] { "Er is een fout opgetreden bij het downloaden van het bestand 'PM-Installer.xml' of 'PM-InstallerRequiredDLLs.xml'. \r\nOf u heeft wellicht geen toegang tot de betreffende bestanden op '", directoryName, "'. \r\n\r\nNeem contact op met uw systeembeheerder om de juiste rechten te krijgen of meld u aan als beheerder op deze computer.\r\n\r\nDE APPLICATIE WORDT NU BEËINDIGD!\r\n\r\n\r\n\r\n\r\nDetails van deze foutmelding :" });
+                        string message = string.Concat(new string[] { "Er is een fout opgetreden bij het downloaden van het bestand 'PM-Installer.xml' of 'PM-InstallerRequiredDLLs.xml'. \r\nOf u heeft wellicht geen toegang tot de betreffende bestanden op '", directoryName, "'. \r\n\r\nNeem contact op met uw systeembeheerder om de juiste rechten te krijgen of meld u aan als beheerder op deze computer.\r\n\r\nDE APPLICATIE WORDT NU BEËINDIGD!\r\n\r\n\r\n\r\n\r\nDetails van deze foutmelding :" });
                         if (exception.InnerException != null)
                         {
-                            str13 = string.Concat(new string[] { str13, Environment.NewLine, "(", exception.Source, " :  : ", exception.ToString(), ")" });
+                            message = string.Concat(new string[] { message, Environment.NewLine, "(", exception.Source, " :  : ", exception.ToString(), ")" });
                         }
-                        foreach (DictionaryEntry datum in exception.Data)
+                        foreach (DictionaryEntry entry in exception.Data)
                         {
-                            str13 = string.Concat(str13, Environment.NewLine, "* ", datum.Key.ToString(), " - ", datum.Value.ToString());
+                            message = string.Concat(message, Environment.NewLine, "* ", entry.Key.ToString(), " - ", entry.Value.ToString());
                         }
-                        MessageBox.Show(str13);
+                        MessageBox.Show(message);
                         base.Cursor = Cursors.Default;
                         base.Close();
                         Environment.Exit(1);
                     }
                 }
-                DataTable dataTable3 = new DataTable("PM-DLLsToInstall");
-                string str2 = string.Concat(str, "\\PM-InstallerRequiredDLLs.xml");
-                DataTable dataTable4 = new DataTable("PM-InstalledDLLs");
-                string str3 = string.Concat(str, "\\PM-InstalledDLLs.xml");
-                DataTable dataTable5 = new DataTable("PM-Installer");
-                string str4 = string.Concat(str, "\\PM-Installer.xml");
-                dataTable3.Clear();
+                DataTable requiredDlls = new DataTable("PM-DLLsToInstall");
+                string requiredDllsFile = string.Concat(programFolder, "\\PM-InstallerRequiredDLLs.xml");
+                DataTable installedDlls = new DataTable("PM-InstalledDLLs");
+                string installedDllsFile = string.Concat(programFolder, "\\PM-InstalledDLLs.xml");
+                DataTable catalogue = new DataTable("PM-Installer");
+                string catalogueFile = string.Concat(programFolder, "\\PM-Installer.xml");
+                requiredDlls.Clear();
                 try
                 {
-                    dataTable3.Columns.Add("DLL_Name", Type.GetType("System.String"));
+                    requiredDlls.Columns.Add("DLL_Name", Type.GetType("System.String"));
                 }
                 catch (Exception exception3)
                 {
                 }
-                dataTable3.ReadXml(str2);
-                dataTable4.Clear();
+                requiredDlls.ReadXml(requiredDllsFile);
+                installedDlls.Clear();
                 try
                 {
-                    dataTable4.Columns.Add("grdName", Type.GetType("System.String"));
-                    dataTable4.Columns.Add("Version", Type.GetType("System.Int32"));
-                    dataTable4.Columns.Add("InstallDate", Type.GetType("System.String"));
+                    installedDlls.Columns.Add("grdName", Type.GetType("System.String"));
+                    installedDlls.Columns.Add("Version", Type.GetType("System.Int32"));
+                    installedDlls.Columns.Add("InstallDate", Type.GetType("System.String"));
                 }
                 catch (Exception exception4)
                 {
                 }
                 try
                 {
-                    dataTable4.ReadXml(str3);
+                    installedDlls.ReadXml(installedDllsFile);
                 }
                 catch (Exception exception5)
                 {
                 }
-                dataTable5.Clear();
+                catalogue.Clear();
                 try
                 {
-                    dataTable5.Columns.Add("Install", Type.GetType("System.Boolean"));
-                    dataTable5.Columns.Add("grdName", Type.GetType("System.String"));
-                    dataTable5.Columns.Add("Bundle", Type.GetType("System.String"));
-                    dataTable5.Columns.Add("Source", Type.GetType("System.String"));
-                    dataTable5.Columns.Add("Target", Type.GetType("System.String"));
-                    dataTable5.Columns.Add("Directory", Type.GetType("System.String"));
-                    dataTable5.Columns.Add("Execute", Type.GetType("System.Boolean"));
-                    dataTable5.Columns.Add("Compressed", Type.GetType("System.Boolean"));
-                    dataTable5.Columns.Add("Delete", Type.GetType("System.String"));
-                    dataTable5.Columns.Add("Overwrite", Type.GetType("System.Boolean"));
-                    dataTable5.Columns.Add("Version", Type.GetType("System.Int32"));
-                    dataTable5.Columns.Add("Current", Type.GetType("System.Int32"));
-                    dataTable5.Columns.Add("OfficeVersion", Type.GetType("System.String"));
+                    catalogue.Columns.Add("Install", Type.GetType("System.Boolean"));
+                    catalogue.Columns.Add("grdName", Type.GetType("System.String"));
+                    catalogue.Columns.Add("Bundle", Type.GetType("System.String"));
+                    catalogue.Columns.Add("Source", Type.GetType("System.String"));
+                    catalogue.Columns.Add("Target", Type.GetType("System.String"));
+                    catalogue.Columns.Add("Directory", Type.GetType("System.String"));
+                    catalogue.Columns.Add("Execute", Type.GetType("System.Boolean"));
+                    catalogue.Columns.Add("Compressed", Type.GetType("System.Boolean"));
+                    catalogue.Columns.Add("Delete", Type.GetType("System.String"));
+                    catalogue.Columns.Add("Overwrite", Type.GetType("System.Boolean"));
+                    catalogue.Columns.Add("Version", Type.GetType("System.Int32"));
+                    catalogue.Columns.Add("Current", Type.GetType("System.Int32"));
+                    catalogue.Columns.Add("OfficeVersion", Type.GetType("System.String"));
                 }
                 catch (Exception exception6)
                 {
                 }
                 try
                 {
-                    dataTable5.ReadXml(str4);
+                    catalogue.ReadXml(catalogueFile);
                 }
                 catch (Exception exception7)
                 {
                 }
-                Hashtable hashtables2 = new Hashtable();
-                Hashtable hashtables3 = new Hashtable();
-                hashtables2.Clear();
-                foreach (DataRow dataRow in dataTable4.Rows)
+                Hashtable installedByName = new Hashtable();
+                Hashtable requiredByName = new Hashtable();
+                installedByName.Clear();
+                foreach (DataRow installedRow in installedDlls.Rows)
                 {
                     try
                     {
-                        string str5 = dataRow["grdName"].ToString();
-                        hashtables2.Add(str5, dataRow);
+                        string name = installedRow["grdName"].ToString();
+                        installedByName.Add(name, installedRow);
                     }
                     catch (Exception exception8)
                     {
                     }
                 }
-                hashtables3.Clear();
-                foreach (DataRow row in dataTable3.Rows)
+                requiredByName.Clear();
+                foreach (DataRow requiredRow in requiredDlls.Rows)
                 {
                     try
                     {
-                        string str6 = row["DLL_Name"].ToString();
-                        hashtables3.Add(str6, row);
+                        string name = requiredRow["DLL_Name"].ToString();
+                        requiredByName.Add(name, requiredRow);
                     }
                     catch (Exception exception9)
                     {
                     }
                 }
-                foreach (DataRow row1 in dataTable5.Rows)
+                foreach (DataRow library in catalogue.Rows)
                 {
                     try
                     {
-                        if (row1["grdName"].ToString().Contains(".OI") || row1["grdName"].ToString().Contains(".REP"))
+                        if (library["grdName"].ToString().Contains(".OI") || library["grdName"].ToString().Contains(".REP"))
                         {
                             continue;
                         }
-                        foreach (DataRow row2 in dataTable3.Rows)
+                        foreach (DataRow requiredRow in requiredDlls.Rows)
                         {
-                            if (row1["Target"].ToString() != row2["DLL_Name"].ToString())
+                            if (library["Target"].ToString() != requiredRow["DLL_Name"].ToString())
                             {
                                 continue;
                             }
-                            string str7 = row1["grdName"].ToString();
-                            DataRow item = null;
-                            if (!hashtables2.ContainsKey(str7))
+                            string name = library["grdName"].ToString();
+                            DataRow installedRow = null;
+                            if (!installedByName.ContainsKey(name))
                             {
-                                DataRow dataRow1 = dataTable4.NewRow();
-                                dataRow1["grdName"] = row1["grdName"].ToString();
-                                dataRow1["Version"] = -1;
-                                dataRow1["InstallDate"] = DateTime.Now;
-                                dataTable4.Rows.Add(dataRow1);
+                                DataRow newRow = installedDlls.NewRow();
+                                newRow["grdName"] = library["grdName"].ToString();
+                                newRow["Version"] = -1;
+                                newRow["InstallDate"] = DateTime.Now;
+                                installedDlls.Rows.Add(newRow);
                                 try
                                 {
-                                    str7 = row1["grdName"].ToString();
-                                    hashtables2.Add(str7, dataRow1);
+                                    name = library["grdName"].ToString();
+                                    installedByName.Add(name, newRow);
                                 }
                                 catch (Exception exception10)
                                 {
@@ -302,8 +302,8 @@ namespace BRANODEX.UpdateManager
                             }
                             else
                             {
-                                item = (DataRow)hashtables2[str7];
-                                row1["Current"] = Convert.ToInt32(item["Version"]);
+                                installedRow = (DataRow)installedByName[name];
+                                library["Current"] = Convert.ToInt32(installedRow["Version"]);
                             }
                         }
                     }
@@ -311,252 +311,252 @@ namespace BRANODEX.UpdateManager
                     {
                     }
                 }
-                foreach (DataRow dataRow2 in dataTable5.Rows)
+                foreach (DataRow library in catalogue.Rows)
                 {
-                    dataRow2["Install"] = false;
-                    foreach (DataRow row3 in dataTable3.Rows)
+                    library["Install"] = false;
+                    foreach (DataRow requiredRow in requiredDlls.Rows)
                     {
-                        if (dataRow2["Target"].ToString() != row3["DLL_Name"].ToString())
+                        if (library["Target"].ToString() != requiredRow["DLL_Name"].ToString())
                         {
                             continue;
                         }
-                        if (Convert.IsDBNull(dataRow2["Current"]) && dataRow2["Current"].ToString().Length == 0)
+                        if (Convert.IsDBNull(library["Current"]) && library["Current"].ToString().Length == 0)
                         {
-                            dataRow2["Current"] = -1;
+                            library["Current"] = -1;
                         }
-                        if (Convert.ToInt32(dataRow2["Current"]) < Convert.ToInt32(dataRow2["Version"]))
+                        if (Convert.ToInt32(library["Current"]) < Convert.ToInt32(library["Version"]))
                         {
-                            dataRow2["Install"] = true;
+                            library["Install"] = true;
                         }
-                        if (Convert.ToInt32(dataRow2["Current"]) != -1 && !Convert.ToBoolean(dataRow2["Overwrite"]))
+                        if (Convert.ToInt32(library["Current"]) != -1 && !Convert.ToBoolean(library["Overwrite"]))
                         {
-                            dataRow2["Install"] = false;
+                            library["Install"] = false;
                         }
                     }
                 }
-                dataTable5.AcceptChanges();
-                foreach (DataRow row4 in dataTable5.Rows)
+                catalogue.AcceptChanges();
+                foreach (DataRow library in catalogue.Rows)
                 {
-                    if (Convert.IsDBNull(row4["Install"]))
+                    if (Convert.IsDBNull(library["Install"]))
                     {
-                        row4.Delete();
+                        library.Delete();
                     }
-                    else if (!Convert.ToBoolean(row4["Install"]))
+                    else if (!Convert.ToBoolean(library["Install"]))
                     {
-                        row4.Delete();
+                        library.Delete();
                     }
                     else
                     {
-                        string item1 = row4["Target"].ToString();
-                        if (!hashtables3.ContainsKey(item1))
+                        string target = library["Target"].ToString();
+                        if (!requiredByName.ContainsKey(target))
                         {
-                            row4.Delete();
+                            library.Delete();
                         }
-                        else if (row4["grdName"].ToString().Contains(".OI") || row4["grdName"].ToString().Contains(".REP"))
+                        else if (library["grdName"].ToString().Contains(".OI") || library["grdName"].ToString().Contains(".REP"))
                         {
-                            row4.Delete();
+                            library.Delete();
                         }
                     }
                 }
-                dataTable5.AcceptChanges();
-                string str1 = "";
-                foreach (DataRow dataRow3 in dataTable5.Rows)
+                catalogue.AcceptChanges();
+                string errors = "";
+                foreach (DataRow library in catalogue.Rows)
                 {
-                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-Installer.xml"), Path.Combine(str, "PM-Installer.xml"));
-                    string str8 = string.Concat(uri.ToString(), "\\", dataRow3["Source"].ToString());
-                    string str9 = string.Concat(str, "\\", dataRow3["Source"].ToString());
-                    string str10 = string.Concat(str, "\\", dataRow3["Target"].ToString());
-                    if (Convert.ToBoolean(dataRow3["Compressed"]))
+                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-Installer.xml"), Path.Combine(programFolder, "PM-Installer.xml"));
+                    string sourceUrl = string.Concat(uri.ToString(), "\\", library["Source"].ToString());
+                    string sourceFile = string.Concat(programFolder, "\\", library["Source"].ToString());
+                    string targetFile = string.Concat(programFolder, "\\", library["Target"].ToString());
+                    if (Convert.ToBoolean(library["Compressed"]))
                     {
-                        str10 = str9;
+                        targetFile = sourceFile;
                     }
-                    if (!this.IsInFolder(str, str10))
+                    if (!this.IsInFolder(programFolder, targetFile))
                     {
                         continue;
                     }
-                    fromMsgBox.InfoText = string.Concat("Downloaden van bibliotheek...", dataRow3["Source"].ToString());
-                    fromMsgBox.Refresh();
+                    msgBox.InfoText = string.Concat("Downloaden van bibliotheek...", library["Source"].ToString());
+                    msgBox.Refresh();
                     try
                     {
-                        webClient.DownloadFile(str8, str10);
+                        webClient.DownloadFile(sourceUrl, targetFile);
                     }
                     catch (Exception exception12)
                     {
-                        MessageBox.Show(string.Concat(new string[] { "Fout bij downloaden van bestand:", Environment.NewLine, Environment.NewLine, "'", str10, "'. De update-procedure is NIET voltooid! Neem contact op met uw systeembeheerder of bel de PM helpdesk. PM UpdateManager wordt gesloten." }));
+                        MessageBox.Show(string.Concat(new string[] { "Fout bij downloaden van bestand:", Environment.NewLine, Environment.NewLine, "'", targetFile, "'. De update-procedure is NIET voltooid! Neem contact op met uw systeembeheerder of bel de PM helpdesk. PM UpdateManager wordt gesloten." }));
                         Environment.Exit(1);
                     }
-                    if (Convert.ToBoolean(dataRow3["Compressed"]))
+                    if (Convert.ToBoolean(library["Compressed"]))
                     {
                         continue;
                     }
-                    string str11 = dataRow3["grdName"].ToString();
-                    if (!hashtables2.ContainsKey(str11))
+                    string name = library["grdName"].ToString();
+                    if (!installedByName.ContainsKey(name))
                     {
                         continue;
                     }
-                    DataRow item2 = (DataRow)hashtables2[str11];
-                    item2["Version"] = Convert.ToInt32(dataRow3["Version"]);
-                    item2["InstallDate"] = DateTime.Now;
+                    DataRow installedRow = (DataRow)installedByName[name];
+                    installedRow["Version"] = Convert.ToInt32(library["Version"]);
+                    installedRow["InstallDate"] = DateTime.Now;
                 }
-                dataTable5.AcceptChanges();
-                foreach (DataRow row5 in dataTable5.Rows)
+                catalogue.AcceptChanges();
+                foreach (DataRow library in catalogue.Rows)
                 {
-                    if (Convert.IsDBNull(row5["Install"]) || !Convert.ToBoolean(row5["Install"]) || !Convert.ToBoolean(row5["Compressed"]))
+                    if (Convert.IsDBNull(library["Install"]) || !Convert.ToBoolean(library["Install"]) || !Convert.ToBoolean(library["Compressed"]))
                     {
                         continue;
                     }
-                    string directoryName1 = string.Concat(str, "\\", row5["Source"]);
-                    string str12 = string.Concat(str, "\\", row5["Target"]);
-                    if (!this.IsInFolder(str, directoryName1) || !this.IsInFolder(str, str12))
+                    string sourceFile = string.Concat(programFolder, "\\", library["Source"]);
+                    string targetFile = string.Concat(programFolder, "\\", library["Target"]);
+                    if (!this.IsInFolder(programFolder, sourceFile) || !this.IsInFolder(programFolder, targetFile))
                     {
                         continue;
                     }
-                    fromMsgBox.InfoText = string.Concat("Uitpakken van bibliotheek...", row5["Source"].ToString());
-                    fromMsgBox.Refresh();
-                    FileInfo fileInfo = new FileInfo(directoryName1);
-                    FileStream fileStream = null;
-                    FileStream fileStream1 = null;
-                    if (File.Exists(str12))
+                    msgBox.InfoText = string.Concat("Uitpakken van bibliotheek...", library["Source"].ToString());
+                    msgBox.Refresh();
+                    FileInfo fileInfo = new FileInfo(sourceFile);
+                    FileStream targetStream = null;
+                    FileStream sourceStream = null;
+                    if (File.Exists(targetFile))
                     {
-                        FileInfo info = new FileInfo(str12)
+                        FileInfo info = new FileInfo(targetFile)
                         {
                             Attributes = FileAttributes.Normal
                         };
-                        if (str12.LastIndexOf(".doc") == str12.Length - 4)
+                        if (targetFile.LastIndexOf(".doc") == targetFile.Length - 4)
                         {
                             try
                             {
-                                File.Delete(str12);
+                                File.Delete(targetFile);
                             }
-                            catch (Exception exception18)
+                            catch (Exception exception)
                             {
-                                str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, exception18.Message });
+                                errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, exception.Message });
                                 continue;
                             }
                         }
                     }
                     try
                     {
-                        fileStream = File.Create(str12);
+                        targetStream = File.Create(targetFile);
                     }
                     catch (IOException oException)
                     {
-                        str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, "Het bestand ", str12, " is nog in gebruik en kan nu niet geïnstalleerd worden. Melding: ", oException.Message });
+                        errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, "Het bestand ", targetFile, " is nog in gebruik en kan nu niet geïnstalleerd worden. Melding: ", oException.Message });
                         continue;
                     }
                     catch (UnauthorizedAccessException unauthorizedAccessException)
                     {
-                        str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, "Kan geen toegang krijgen tot het bestand ", str12, ". Zorg, dat het 'alleen lezen'-kenmerk niet is aangevinkt en geef de huidige gebruiker alle rechten op de te installeren software. Om de missende bestanden opnieuw op te halen moet u de installatie opnieuw uitvoeren. Melding: ", unauthorizedAccessException.Message });
+                        errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, "Kan geen toegang krijgen tot het bestand ", targetFile, ". Zorg, dat het 'alleen lezen'-kenmerk niet is aangevinkt en geef de huidige gebruiker alle rechten op de te installeren software. Om de missende bestanden opnieuw op te halen moet u de installatie opnieuw uitvoeren. Melding: ", unauthorizedAccessException.Message });
                         continue;
                     }
-                    catch (Exception exception2)
+                    catch (Exception exception)
                     {
-                        str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, exception2.Message });
+                        errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, exception.Message });
                         continue;
                     }
                     try
                     {
-                        fileStream1 = fileInfo.OpenRead();
+                        sourceStream = fileInfo.OpenRead();
                     }
-                    catch (Exception exception13)
+                    catch (Exception exception)
                     {
-                        str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, exception13.Message });
-                        fileStream.Close();
+                        errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, exception.Message });
+                        targetStream.Close();
                         continue;
                     }
-                    byte[] numArray = new byte[1024];
+                    byte[] buffer = new byte[1024];
                     try
                     {
-                        using (GZipStream gZipStream = new GZipStream(fileStream1, CompressionMode.Decompress))
+                        using (GZipStream gZipStream = new GZipStream(sourceStream, CompressionMode.Decompress))
                         {
                             int i = 0;
-                            while ((i = gZipStream.Read(numArray, 0, numArray.Length)) > 0)
+                            while ((i = gZipStream.Read(buffer, 0, buffer.Length)) > 0)
                             {
-                                fileStream.Write(numArray, 0, i);
+                                targetStream.Write(buffer, 0, i);
                             }
                             gZipStream.Close();
                         }
-                        string item3 = row5["grdName"].ToString();
-                        if (hashtables2.ContainsKey(item3))
+                        string name = library["grdName"].ToString();
+                        if (installedByName.ContainsKey(name))
                         {
-                            DataRow dataRow4 = (DataRow)hashtables2[item3];
-                            dataRow4["Version"] = Convert.ToInt32(row5["Version"]);
-                            dataRow4["InstallDate"] = DateTime.Now;
+                            DataRow installedRow = (DataRow)installedByName[name];
+                            installedRow["Version"] = Convert.ToInt32(library["Version"]);
+                            installedRow["InstallDate"] = DateTime.Now;
                         }
                     }
-                    catch (Exception exception14)
+                    catch (Exception exception)
                     {
-                        str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, "Fout bij het uitpakken van component ", str12, ". Dit component zal opnieuw geïnstalleerd moeten worden. Melding: ", exception14.Message });
+                        errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, "Fout bij het uitpakken van component ", targetFile, ". Dit component zal opnieuw geïnstalleerd moeten worden. Melding: ", exception.Message });
                     }
-                    fileStream1.Close();
-                    fileStream.Close();
+                    sourceStream.Close();
+                    targetStream.Close();
                     try
                     {
-                        File.Delete(directoryName1);
+                        File.Delete(sourceFile);
                     }
-                    catch (Exception exception15)
+                    catch (Exception exception)
                     {
-                        str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, exception15.Message });
+                        errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, exception.Message });
                     }
                 }
-                this.schrijf(dataTable4, str3);
+                this.schrijf(installedDlls, installedDllsFile);
                 try
                 {
-                    fromMsgBox.InfoText = "Opruimen...";
-                    fromMsgBox.Refresh();
-                    File.Delete(string.Concat(str, "\\PM-Installer.xml"));
-                    File.Delete(string.Concat(str, "\\PM-InstallerRequiredDLLs.xml"));
+                    msgBox.InfoText = "Opruimen...";
+                    msgBox.Refresh();
+                    File.Delete(string.Concat(programFolder, "\\PM-Installer.xml"));
+                    File.Delete(string.Concat(programFolder, "\\PM-InstallerRequiredDLLs.xml"));
                 }
-                catch (Exception exception16)
+                catch (Exception exception)
                 {
-                    str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, exception16.Message });
+                    errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, exception.Message });
                 }
-                fromMsgBox.Close();
-                if (!string.IsNullOrEmpty(str1))
+                msgBox.Close();
+                if (!string.IsNullOrEmpty(errors))
                 {
-                    str1 = string.Concat(new string[] { str1, Environment.NewLine, Environment.NewLine, "Mogelijk krijgt u hierdoor een foutmelding bij het starten van de initialisatie en controle van de update-procedure. Voer bovenstaande instructie(s) uit of neem contact op met de PM helpdesk." });
-                    MessageBox.Show(str1, "Fout bij het ophalen van de laatste PM bibliotheken!");
+                    errors = string.Concat(new string[] { errors, Environment.NewLine, Environment.NewLine, "Mogelijk krijgt u hierdoor een foutmelding bij het starten van de initialisatie en controle van de update-procedure. Voer bovenstaande instructie(s) uit of neem contact op met de PM helpdesk." });
+                    MessageBox.Show(errors, "Fout bij het ophalen van de laatste PM bibliotheken!");
                 }
                 try
                 {
-                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-InstallerR9n.dta"), Path.Combine(str, "PM-InstallerR9.exe"));
+                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-InstallerR9n.dta"), Path.Combine(programFolder, "PM-InstallerR9.exe"));
                 }
                 catch (WebException webException1)
                 {
                     WebException webException = webException1;
-                    string str5 = string.Concat(new string[] { "Er is een fout opgetreden bij het downloaden van het bestand 'PM-InstallerR9.dta'. ", Environment.NewLine, "U heeft wellicht geen toegang tot de betreffende URL: ", Environment.NewLine, webException.Message, Environment.NewLine, webException.Response?.ToString() });
+                    string message = string.Concat(new string[] { "Er is een fout opgetreden bij het downloaden van het bestand 'PM-InstallerR9.dta'. ", Environment.NewLine, "U heeft wellicht geen toegang tot de betreffende URL: ", Environment.NewLine, webException.Message, Environment.NewLine, webException.Response?.ToString() });
                     if (webException.InnerException != null)
                     {
-                        str5 = string.Concat(new string[] { str5, Environment.NewLine, "(", webException.Status.ToString(), " : ", webException.InnerException.Message, ")" });
+                        message = string.Concat(new string[] { message, Environment.NewLine, "(", webException.Status.ToString(), " : ", webException.InnerException.Message, ")" });
                     }
-                    foreach (DictionaryEntry datum1 in webException.Data)
+                    foreach (DictionaryEntry entry in webException.Data)
                     {
-                        str5 = string.Concat(str5, Environment.NewLine, "* ", datum1.Key.ToString(), " - ", datum1.Value.ToString());
+                        message = string.Concat(message, Environment.NewLine, "* ", entry.Key.ToString(), " - ", entry.Value.ToString());
                     }
-                    MessageBox.Show(str5);
+                    MessageBox.Show(message);
                     base.Cursor = Cursors.Default;
                     base.Close();
                     Environment.Exit(1);
                 }
                 Process process = new Process();
-                process.StartInfo.FileName = Path.Combine(str, "PM-InstallerR9.exe");
+                process.StartInfo.FileName = Path.Combine(programFolder, "PM-InstallerR9.exe");
                 process.StartInfo.Arguments = "PM-UpdateManagerR9";
                 try
                 {
                     process.Start();
                 }
-                catch (Exception exception17)
+                catch (Exception exception)
                 {
-                    string str5 = string.Concat("Fout opgetreden bij opstarten PM-Installer: ", exception17.Message);
-                    if (exception17.InnerException != null)
+                    string message = string.Concat("Fout opgetreden bij opstarten PM-Installer: ", exception.Message);
+                    if (exception.InnerException != null)
                     {
-                        str5 = string.Concat(new string[] { str5, Environment.NewLine, "(", exception17.InnerException.Message, ")" });
+                        message = string.Concat(new string[] { message, Environment.NewLine, "(", exception.InnerException.Message, ")" });
                     }
-                    foreach (DictionaryEntry datum2 in exception17.Data)
+                    foreach (DictionaryEntry entry in exception.Data)
                     {
-                        str5 = string.Concat(str5, Environment.NewLine, "* ", datum2.Key.ToString(), " - ", datum2.Value.ToString());
+                        message = string.Concat(message, Environment.NewLine, "* ", entry.Key.ToString(), " - ", entry.Value.ToString());
                     }
-                    MessageBox.Show(str5);
+                    MessageBox.Show(message);
                     base.Cursor = Cursors.Default;
                     base.Close();
                 }
@@ -572,7 +572,7 @@ namespace BRANODEX.UpdateManager
             }
             else
             {
-                MessageBox.Show(string.Concat("U Heeft geen schrijfrechten op de map \"", str, "\"!", Environment.NewLine, "vraag uw systeembeheerder om u schrijfrechten te geven op deze map.", Environment.NewLine, "Of gebruik voor deze procedure een account met beheerders rechten. De UpdateManager wordt afgesloten."));
+                MessageBox.Show(string.Concat("U Heeft geen schrijfrechten op de map \"", programFolder, "\"!", Environment.NewLine, "vraag uw systeembeheerder om u schrijfrechten te geven op deze map.", Environment.NewLine, "Of gebruik voor deze procedure een account met beheerders rechten. De UpdateManager wordt afgesloten."));
             }
             Environment.Exit(1);
         }
