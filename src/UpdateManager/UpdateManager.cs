@@ -20,6 +20,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Win32;
 using BRANODEX.Services;
+using BRANODEX.Webservice.Base;
 using BRANODEX.UpdateManager.Properties;
 
 namespace BRANODEX.UpdateManager
@@ -38,7 +39,6 @@ namespace BRANODEX.UpdateManager
 
         public bool CheckOpenstaandePMapplicaties()
         {
-            bool flag = false;
             try
             {
                 Process[] processes = Process.GetProcesses();
@@ -58,29 +58,27 @@ namespace BRANODEX.UpdateManager
             {
                 Console.WriteLine(exception.Message);
             }
-            return flag;
+            return false;
         }
 
         private bool ReadHideVirusWarningXML()
         {
-            string directoryName = Path.GetDirectoryName(Application.ExecutablePath) + "\\PMVirusWarning.xml";
+            string fileName = Path.GetDirectoryName(Application.ExecutablePath) + "\\PMVirusWarning.xml";
             string innerText = "";
             try
             {
                 XmlDocument xmlDocument = new XmlDocument();
-                XmlNodeList elementsByTagName = null;
-                int num = 0;
-                FileStream fileStream = new FileStream(directoryName, FileMode.Open, FileAccess.Read);
+                FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 xmlDocument.Load(fileStream);
-                elementsByTagName = xmlDocument.GetElementsByTagName("Table");
-                for (num = 0; num <= elementsByTagName.Count - 1; num++)
+                XmlNodeList tables = xmlDocument.GetElementsByTagName("Table");
+                for (int i = 0; i <= tables.Count - 1; i++)
                 {
-                    innerText = elementsByTagName[num].ChildNodes.Item(0).InnerText.Trim();
+                    innerText = tables[i].ChildNodes.Item(0).InnerText.Trim();
                 }
                 fileStream.Close();
                 fileStream.Dispose();
             }
-            catch (Exception exception)
+            catch (Exception)
             {
             }
             if (innerText == "Ja")
@@ -90,7 +88,7 @@ namespace BRANODEX.UpdateManager
             return true;
         }
 
-        private string sPath = "";
+        private string machineSettingsPath = "";
 
         public UpdateManager()
         {
@@ -105,26 +103,23 @@ namespace BRANODEX.UpdateManager
             {
                 dataTable.Columns.Add("DLL_Name", Type.GetType("System.String"));
             }
-            catch (Exception exception)
+            catch (Exception)
             {
             }
         }
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            string programFolder;
-            frmMsgBox msgBox;
             try
             {
-                RegistryKey registryKey = null;
-                registryKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\WelraLor\\");
-                this.sPath = registryKey.GetValue("MachineInstellingen").ToString();
+                RegistryKey registryKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\WelraLor\\");
+                this.machineSettingsPath = registryKey.GetValue("MachineInstellingen").ToString();
                 registryKey.Close();
             }
             catch
             {
             }
-            if (string.IsNullOrEmpty(this.sPath))
+            if (string.IsNullOrEmpty(this.machineSettingsPath))
             {
                 MessageBox.Show("Het defaultpad tbv de installatieprocedures cq het machineinstellingenpad kan niet in het register worden gevonden! Mogelijk heeft u de initiële installatie-MSI nog niet uitgevoerd. Doet u dit alsnog svp. U kunt nu niet updaten en/of converteren. PM-UpdateManager wordt afgesloten.");
                 Environment.Exit(1);
@@ -135,9 +130,9 @@ namespace BRANODEX.UpdateManager
                 frmVirusWarning.ShowDialog();
             }
             base.Cursor = Cursors.WaitCursor;
-            programFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            string programFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             base.Cursor = Cursors.WaitCursor;
-            msgBox = new frmMsgBox
+            frmMsgBox msgBox = new frmMsgBox
             {
                 InfoText = "Ophalen van bibliotheekinformatie..."
             };
@@ -146,10 +141,10 @@ namespace BRANODEX.UpdateManager
             if (this.checkRightsOnFolder(programFolder))
             {
                 WebClient webClient = new WebClient();
-                System.Net.Cache.RequestCachePolicy requestCachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
+                RequestCachePolicy requestCachePolicy = new RequestCachePolicy(RequestCacheLevel.NoCacheNoStore);
                 webClient.CachePolicy = requestCachePolicy;
-                BRANODEX.Webservice.Base.OtapEnvironments otapEnvironment = SettingsInit.OtapEnvironment;
-                if (otapEnvironment != BRANODEX.Webservice.Base.OtapEnvironments.production && MessageBox.Show(string.Format("Op dit moment heeft u in serverinstellingen.xml opgenomen dat niet de productie omgeving van de Updatemanager gebruikt. U heeft gekozen voor: {0}", otapEnvironment.ToString()), "Otap environment", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+                OtapEnvironments otapEnvironment = SettingsInit.OtapEnvironment;
+                if (otapEnvironment != OtapEnvironments.production && MessageBox.Show(string.Format("Op dit moment heeft u in serverinstellingen.xml opgenomen dat niet de productie omgeving van de Updatemanager gebruikt. U heeft gekozen voor: {0}", otapEnvironment.ToString()), "Otap environment", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                 {
                     msgBox.Close();
                     base.Close();
@@ -159,12 +154,11 @@ namespace BRANODEX.UpdateManager
                 string uri = SettingsInit.GetDownloadsUri.ToString();
                 try
                 {
-                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-Installer.xml"), Path.Combine(programFolder, "PM-Installer.xml"));
-                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-InstallerRequiredDLLs.xml"), Path.Combine(programFolder, "PM-InstallerRequiredDLLs.xml"));
+                    webClient.DownloadFile(Path.Combine(uri, "PM-Installer.xml"), Path.Combine(programFolder, "PM-Installer.xml"));
+                    webClient.DownloadFile(Path.Combine(uri, "PM-InstallerRequiredDLLs.xml"), Path.Combine(programFolder, "PM-InstallerRequiredDLLs.xml"));
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    Exception exception = exception1;
                     if (exception is WebException)
                     {
                         string directoryName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -194,7 +188,7 @@ namespace BRANODEX.UpdateManager
                 {
                     requiredDlls.Columns.Add("DLL_Name", Type.GetType("System.String"));
                 }
-                catch (Exception exception3)
+                catch (Exception)
                 {
                 }
                 requiredDlls.ReadXml(requiredDllsFile);
@@ -205,14 +199,14 @@ namespace BRANODEX.UpdateManager
                     installedDlls.Columns.Add("Version", Type.GetType("System.Int32"));
                     installedDlls.Columns.Add("InstallDate", Type.GetType("System.String"));
                 }
-                catch (Exception exception4)
+                catch (Exception)
                 {
                 }
                 try
                 {
                     installedDlls.ReadXml(installedDllsFile);
                 }
-                catch (Exception exception5)
+                catch (Exception)
                 {
                 }
                 catalogue.Clear();
@@ -232,14 +226,14 @@ namespace BRANODEX.UpdateManager
                     catalogue.Columns.Add("Current", Type.GetType("System.Int32"));
                     catalogue.Columns.Add("OfficeVersion", Type.GetType("System.String"));
                 }
-                catch (Exception exception6)
+                catch (Exception)
                 {
                 }
                 try
                 {
                     catalogue.ReadXml(catalogueFile);
                 }
-                catch (Exception exception7)
+                catch (Exception)
                 {
                 }
                 Hashtable installedByName = new Hashtable();
@@ -252,7 +246,7 @@ namespace BRANODEX.UpdateManager
                         string name = installedRow["grdName"].ToString();
                         installedByName.Add(name, installedRow);
                     }
-                    catch (Exception exception8)
+                    catch (Exception)
                     {
                     }
                 }
@@ -264,7 +258,7 @@ namespace BRANODEX.UpdateManager
                         string name = requiredRow["DLL_Name"].ToString();
                         requiredByName.Add(name, requiredRow);
                     }
-                    catch (Exception exception9)
+                    catch (Exception)
                     {
                     }
                 }
@@ -296,7 +290,7 @@ namespace BRANODEX.UpdateManager
                                     name = library["grdName"].ToString();
                                     installedByName.Add(name, newRow);
                                 }
-                                catch (Exception exception10)
+                                catch (Exception)
                                 {
                                 }
                             }
@@ -307,7 +301,7 @@ namespace BRANODEX.UpdateManager
                             }
                         }
                     }
-                    catch (Exception exception11)
+                    catch (Exception)
                     {
                     }
                 }
@@ -362,8 +356,8 @@ namespace BRANODEX.UpdateManager
                 string errors = "";
                 foreach (DataRow library in catalogue.Rows)
                 {
-                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-Installer.xml"), Path.Combine(programFolder, "PM-Installer.xml"));
-                    string sourceUrl = string.Concat(uri.ToString(), "\\", library["Source"].ToString());
+                    webClient.DownloadFile(Path.Combine(uri, "PM-Installer.xml"), Path.Combine(programFolder, "PM-Installer.xml"));
+                    string sourceUrl = string.Concat(uri, "\\", library["Source"].ToString());
                     string sourceFile = string.Concat(programFolder, "\\", library["Source"].ToString());
                     string targetFile = string.Concat(programFolder, "\\", library["Target"].ToString());
                     if (Convert.ToBoolean(library["Compressed"]))
@@ -380,7 +374,7 @@ namespace BRANODEX.UpdateManager
                     {
                         webClient.DownloadFile(sourceUrl, targetFile);
                     }
-                    catch (Exception exception12)
+                    catch (Exception)
                     {
                         MessageBox.Show(string.Concat(new string[] { "Fout bij downloaden van bestand:", Environment.NewLine, Environment.NewLine, "'", targetFile, "'. De update-procedure is NIET voltooid! Neem contact op met uw systeembeheerder of bel de PM helpdesk. PM UpdateManager wordt gesloten." }));
                         Environment.Exit(1);
@@ -519,11 +513,10 @@ namespace BRANODEX.UpdateManager
                 }
                 try
                 {
-                    webClient.DownloadFile(Path.Combine(uri.ToString(), "PM-InstallerR9n.dta"), Path.Combine(programFolder, "PM-InstallerR9.exe"));
+                    webClient.DownloadFile(Path.Combine(uri, "PM-InstallerR9n.dta"), Path.Combine(programFolder, "PM-InstallerR9.exe"));
                 }
-                catch (WebException webException1)
+                catch (WebException webException)
                 {
-                    WebException webException = webException1;
                     string message = string.Concat(new string[] { "Er is een fout opgetreden bij het downloaden van het bestand 'PM-InstallerR9.dta'. ", Environment.NewLine, "U heeft wellicht geen toegang tot de betreffende URL: ", Environment.NewLine, webException.Message, Environment.NewLine, webException.Response?.ToString() });
                     if (webException.InnerException != null)
                     {
@@ -579,7 +572,7 @@ namespace BRANODEX.UpdateManager
 
         public bool checkRightsOnFolder(string folderPath)
         {
-            bool flag = false;
+            bool hasWriteRights = false;
             try
             {
                 AuthorizationRuleCollection accessRules = Directory.GetAccessControl(folderPath).GetAccessRules(true, true, typeof(SecurityIdentifier));
@@ -592,25 +585,25 @@ namespace BRANODEX.UpdateManager
                     FileSystemAccessRule rule = (FileSystemAccessRule)enumerator.Current;
                     if ((rule.FileSystemRights & FileSystemRights.WriteData) != 0 && (rule.IdentityReference.Equals(identity.User) || identity.Groups.Contains(rule.IdentityReference)))
                     {
-                        flag = rule.AccessControlType == AccessControlType.Allow;
+                        hasWriteRights = rule.AccessControlType == AccessControlType.Allow;
                         break;
                     }
                 }
             }
-            catch (UnauthorizedAccessException unauthorizedAccessException)
+            catch (UnauthorizedAccessException)
             {
-                flag = false;
+                hasWriteRights = false;
             }
             catch (PlatformNotSupportedException)
             {
                 // No access control lists (Mono): what can't be written is reported where the files are written.
-                flag = true;
+                hasWriteRights = true;
             }
-            catch (Exception exception)
+            catch (Exception)
             {
-                flag = false;
+                hasWriteRights = false;
             }
-            return flag;
+            return hasWriteRights;
         }
 
         private bool IsInFolder(string folder, string path)
@@ -627,41 +620,41 @@ namespace BRANODEX.UpdateManager
             }
         }
 
-        private void schrijf(DataTable xml, string fl)
+        private void schrijf(DataTable table, string fileName)
         {
-            DataTable dataTable = xml.Clone();
-            DataRow[] dataRowArray = xml.Select();
-            for (int i = 0; i < dataRowArray.Length; i++)
+            DataTable copy = table.Clone();
+            DataRow[] rows = table.Select();
+            for (int i = 0; i < rows.Length; i++)
             {
-                DataRow dataRow = dataTable.NewRow();
-                for (int j = 0; j < dataRow.ItemArray.Length; j++)
+                DataRow row = copy.NewRow();
+                for (int j = 0; j < row.ItemArray.Length; j++)
                 {
-                    dataRow[j] = dataRowArray[i][j];
+                    row[j] = rows[i][j];
                 }
-                dataTable.Rows.Add(dataRow);
+                copy.Rows.Add(row);
             }
             try
             {
-                dataTable.WriteXml(fl);
+                copy.WriteXml(fileName);
             }
             catch (UnauthorizedAccessException unauthorizedAccessException)
             {
                 string directoryName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                string str = string.Concat(new string[] { "Er is een fout opgetreden bij schrijven van het bestand 'PM-InstalledDLLs.xml'. \r\nOf u heeft wellicht geen toegang tot de betreffende bestanden op '", directoryName, "'. \r\n\r\nNeem contact op met uw systeembeheerder om de juiste rechten te krijgen of meld u aan als beheerder op deze computer.\r\n\r\nDE APPLICATIE WORDT NU GESLOTEN!\r\n\r\n\r\n\r\n\r\nDetails van deze foutmelding :" });
+                string message = string.Concat(new string[] { "Er is een fout opgetreden bij schrijven van het bestand 'PM-InstalledDLLs.xml'. \r\nOf u heeft wellicht geen toegang tot de betreffende bestanden op '", directoryName, "'. \r\n\r\nNeem contact op met uw systeembeheerder om de juiste rechten te krijgen of meld u aan als beheerder op deze computer.\r\n\r\nDE APPLICATIE WORDT NU GESLOTEN!\r\n\r\n\r\n\r\n\r\nDetails van deze foutmelding :" });
                 if (unauthorizedAccessException.InnerException != null)
                 {
-                    str = string.Concat(new string[] { str, Environment.NewLine, "(", unauthorizedAccessException.Source, " :  : ", unauthorizedAccessException.ToString(), ")" });
+                    message = string.Concat(new string[] { message, Environment.NewLine, "(", unauthorizedAccessException.Source, " :  : ", unauthorizedAccessException.ToString(), ")" });
                 }
-                foreach (DictionaryEntry datum in unauthorizedAccessException.Data)
+                foreach (DictionaryEntry entry in unauthorizedAccessException.Data)
                 {
-                    str = string.Concat(str, Environment.NewLine, "* ", datum.Key.ToString(), " - ", datum.Value.ToString());
+                    message = string.Concat(message, Environment.NewLine, "* ", entry.Key.ToString(), " - ", entry.Value.ToString());
                 }
-                MessageBox.Show(str);
+                MessageBox.Show(message);
                 base.Cursor = Cursors.Default;
                 base.Close();
                 Environment.Exit(1);
             }
-            dataTable.Dispose();
+            copy.Dispose();
         }
 
         protected override void Dispose(bool disposing)
