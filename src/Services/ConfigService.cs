@@ -330,7 +330,7 @@ namespace BRANODEX.Services
 
 				try
 				{
-					var temp = BaseSettings;
+					_ = BaseSettings;
 				}
 				catch (Exception exception)
 				{
@@ -341,7 +341,7 @@ namespace BRANODEX.Services
 
 				try
 				{
-					var serverSettings = MachineSettings;
+					_ = MachineSettings;
 				}
 				catch (Exception exception)
 				{
@@ -352,7 +352,7 @@ namespace BRANODEX.Services
 				
 				try
 				{
-					var serverSettings = ServerSettings;
+					_ = ServerSettings;
 				}
 				catch (Exception exception)
 				{

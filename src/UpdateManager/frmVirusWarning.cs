@@ -29,7 +29,7 @@ namespace BRANODEX.UpdateManager
             Environment.Exit(1);
         }             
 
-        public void WriteHideVirusWarningnaarXMLFile(string sTonen)
+        public void WriteHideVirusWarningnaarXMLFile(string sHide)
         {
             string path = Path.GetDirectoryName(Application.ExecutablePath) + "\\PMVirusWarning.xml";
             try
@@ -42,16 +42,15 @@ namespace BRANODEX.UpdateManager
                 textWriter.Indentation = 2;
                 textWriter.WriteStartElement("Table");
                 textWriter.WriteStartElement("HideJN");
-                textWriter.WriteString(sTonen);
+                textWriter.WriteString(sHide);
                 textWriter.WriteEndElement();
                 textWriter.WriteEndDocument();
                 textWriter.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Failures such as a read-only program folder are swallowed; the choice is then
                 // not stored.
-                string err = ex.Message;
             }
         }
     }
